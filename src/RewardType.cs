@@ -1,0 +1,5 @@
+public enum RewardType
+{
+	RentHarvester = 0,
+	FreeCoin = 1,
+}
