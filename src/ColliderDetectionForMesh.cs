@@ -125,6 +125,9 @@ public class ColliderDetectionForMesh : MonoBehaviour {
 		field = GameObject.FindGameObjectsWithTag ("field");
 		seed = GameObject.FindGameObjectsWithTag ("seed");
 		wheatSeed = GameObject.FindGameObjectsWithTag ("cuttingReady");
+		fieldQuantity = field.Length;
+		seedBeforeQuantity = seed.Length;
+		seedQuantity = cuttedwheat = wheatSeed.Length;
 
 
 		// While the feeding truck is active in any mode other than plough, the tractor is turned
@@ -345,6 +348,7 @@ public class ColliderDetectionForMesh : MonoBehaviour {
 					seed [i].transform.localScale = new Vector3 (120, 120, 120);
 					seed [i].transform.tag = "cuttingReady";
 				}
+				seedQuantity = cuttedwheat = seed.Length;
 			} else if (PlayerPrefs.GetInt ("levelNumber3") == 3 && selectionOfField.field == "field3") {
 				StartCoroutine ("textInstructions");
 				harvester.SetActive (true);
@@ -743,8 +747,8 @@ public class ColliderDetectionForMesh : MonoBehaviour {
 			}
 		}
 		// This check runs every frame in harvest mode. It ends the level as soon as cuttedwheat is
-		// 1 or less, so one plant is allowed to stay uncut. cuttedwheat is static, so its starting
-		// value has to be set before this scene reaches Update.
+		// 1 or less, so one plant is allowed to stay uncut. Start sets cuttedwheat to the number of
+		// crops to cut.
 		if (modeSelection.mode == "harvest" && cuttedwheat <= 1) {
 			if (selectionOfField.field == "field1" && !levelComplete.activeSelf) {
 				stars.SetActive (true);
