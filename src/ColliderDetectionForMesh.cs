@@ -601,7 +601,8 @@ public class ColliderDetectionForMesh : MonoBehaviour {
 			truckControls.SetActive (true);
 			truckCam.SetActive (true);
 			objectRectTransform.gameObject.SetActive(false);
-			instruction.text = "快去喂养动物吧";
+			if (modeSelection.mode == "feed")
+				instruction.text = "快去喂养动物吧";
 		}
 	}
 

@@ -200,4 +200,85 @@ public class LevelTests : Host
         Assert.True(Completed());
         Assert.Equal(0, Time.timeScale);
     }
+
+    [Fact]
+    public void WateringGrowsTheBarThenSwapsThePlaneAndCompletes()
+    {
+        var progress = new GameObject("progressbar", typeof(RectTransform));
+        var host = Inactive("watering");
+        var watering = host.AddComponent<wateringPlants>();
+        foreach (var f in typeof(wateringPlants).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            f.SetValue(watering, new GameObject(f.Name));
+        watering.wateredPlane.SetActive(false);
+        watering.levelComplete.SetActive(false);
+        host.SetActive(true);
+        buttons.waterPressed = true;
+        try
+        {
+            Frames(99);
+            Assert.True(((RectTransform)progress.transform).sizeDelta.x > 0);
+            Assert.False(watering.wateredPlane.activeSelf);
+            Frames(3);
+            Assert.True(watering.wateredPlane.activeSelf);
+            Assert.False(watering.defaultPlane.activeSelf);
+            Frames(50);
+            Assert.True(watering.water1.activeSelf);
+            Frames(5);
+            Assert.True(ColliderDetectionForMesh.isLevelCompleted);
+            Frames(6);
+            Assert.True(watering.levelComplete.activeSelf);
+            Assert.False(watering.water1.activeSelf || watering.water2.activeSelf || watering.water3.activeSelf || watering.water4.activeSelf);
+        }
+        finally
+        {
+            buttons.waterPressed = false;
+        }
+    }
+
+    [Fact]
+    public void FeedingSendsTheTruckToTheFirstAnimalWithFood()
+    {
+        Level("feed", "field1", 0);
+        PlayerPrefs.SetInt("GoatFood", 2);
+        PlayerPrefs.SetInt("ChickenFood", 2);
+        Frames(1);
+        Assert.Equal(new[] { false, true, false }, level.feedingPoints.Take(3).Select(p => p.activeSelf));
+        Assert.True(level.food.activeSelf);
+        Assert.False(level.chickenFood.activeSelf);
+        Assert.True(level.feedingTruck.activeSelf && level.truckControls.activeSelf && level.truckCam.activeSelf);
+        Assert.False(bar.gameObject.activeInHierarchy);
+        Assert.Equal("快去喂养动物吧", level.instruction.text);
+    }
+
+    [Fact]
+    public void SellingSendsTheTruckToTheFirstFieldReadyToSell()
+    {
+        Level("sell", "field5", 4);
+        PlayerPrefs.SetInt("levelNumber6", 4);
+        selectionOfField.field = "field1";
+        Frames(1);
+        Assert.Equal("field5", selectionOfField.field);
+        Assert.Equal(new[] { false, true, false }, level.SellingPoint.Take(3).Select(p => p.activeSelf));
+        Assert.True(level.sacks.activeSelf && level.feedingTruck.activeSelf);
+        Assert.Equal("跟随红色箭头", level.instruction.text);
+        Frames(55);
+        Assert.Equal("", level.instruction.text);
+    }
+
+    [Fact]
+    public void TheArrowPointsTheWayOnlyOutsideTripsAndSales()
+    {
+        Level("plough", "field1", 0);
+        Frames(1);
+        Assert.Equal(45, level.arrow.transform.eulerAngles.y, 3);
+
+        Level("plough", "field1", 0);
+        PlayerPrefs.SetInt("levelNumber3", 4);
+        Frames(1);
+        Assert.Equal(0, level.arrow.transform.eulerAngles.y);
+
+        Level("feed", "field1", 0);
+        Frames(1);
+        Assert.Equal(0, level.arrow.transform.eulerAngles.y);
+    }
 }
