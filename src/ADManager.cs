@@ -22,6 +22,8 @@ public class ADManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
         if (Instance == null) {
             Instance = this;
+        } else {
+            Destroy(gameObject);
         }
     }
 

@@ -64,7 +64,7 @@ public class ColliderDetectionForMesh : MonoBehaviour {
 	public GameObject fadeInPanel;
 	public GameObject stars;
 	public GameObject stars1;
-	public int counter;
+	public float counter;
 	public static int assignedScore;
 	public Text instruction;
 	public Text instructionToTap;
@@ -626,10 +626,8 @@ public class ColliderDetectionForMesh : MonoBehaviour {
 		Debug.Log ("ModeSelection_mode :"+modeSelection.mode);
 		if (buttons.waterPressed == true) {   
 			counter = counter + 1;
-			// Integer division truncates, so the counter never grows past 1. From 0, (0+1)/3 is 0,
-			// so holding the water button while counter is 0 adds nothing to the bar width. Any
-			// non-zero value on entry falls to 0 within a frame or two, for example 5 becomes 2
-			// and then 1 and then 0.
+			// The counter settles towards 0.5, so holding the water button widens the bar by about
+			// half a unit each frame.
 			counter = counter / 3;
 			Debug.Log ("counter val = " + counter + "and width = " + objectRectTransform.rect.width);
 			objectRectTransform.sizeDelta = new Vector2 (objectRectTransform.rect.width + counter, objectRectTransform.rect.height);

@@ -85,6 +85,11 @@ public class LevelTests : Host
         Assert.False(carCamera.activeSelf);
         Assert.False(carCanvas.activeSelf);
         Assert.All(seeds, s => Assert.True(s.GetComponent<MeshRenderer>().enabled));
+
+        buttons.waterPressed = true;
+        Frames(10);
+        buttons.waterPressed = false;
+        Assert.True(bar.sizeDelta.x > 0);
     }
 
     [Fact]

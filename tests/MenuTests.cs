@@ -56,6 +56,9 @@ public class MenuTests : Host
         Assert.Equal(4, ADManager.displayStatus);
         SceneManager.LoadScene("MainMenuTemp");
         Assert.True(manager);
+        SceneManager.LoadScene(0);
+        new GameObject("ADManager").AddComponent<ADManager>();
+        Assert.Same(manager, ADManager.Instance);
         Frames(8);
         Assert.Equal(0, sdk.interstitialsShown);
         Frames(2);
