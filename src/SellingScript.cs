@@ -17,12 +17,12 @@ public class SellingScript : MonoBehaviour
     public GameObject misionComplete;
     public GameObject dropHere;
     public bool isMissionCompleted;
-    private int temp;
-    private int price1;
-    private int price2;
-    private int price3;
-    private int price4;
-    private int price5;
+    private int step;
+    private int plowingPrice;
+    private int seedingPrice;
+    private int wateringPrice;
+    private int harvestingPrice;
+    private int totalPrice;
     public Text plowing;
     public Text harvesting;
     public Text seeding;
@@ -81,47 +81,47 @@ public class SellingScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Counts up one step per pass while temp is inside a stage's range, and each step adds 2.
+        // Counts up one step per pass while step is inside a stage's range, and each step adds 2.
         // The ranges follow one after another at half the running sums of the scores, so each
         // label ends at its own score. Crossing a boundary lets the next stage step in the same
         // frame.
         if (isMissionCompleted)
         {
-            if (temp < PlayerPrefs.GetInt("PlowingScore") / 2)
+            if (step < PlayerPrefs.GetInt("PlowingScore") / 2)
             {
-                temp++;
+                step++;
 
-                price1 = price1 + 2;
-                plowing.text = price1 + "";
+                plowingPrice = plowingPrice + 2;
+                plowing.text = plowingPrice + "";
             }
             // Example: Plowing 10, Seeding 6, Watering 4 and Harvesting 8 give ranges 0–5, 5–8,
             // 8–10 and 10–14, so the labels end at 10, 6, 4 and 8.
-            if (temp >= PlayerPrefs.GetInt("PlowingScore") / 2 && temp < (PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("PlowingScore")) / 2)
+            if (step >= PlayerPrefs.GetInt("PlowingScore") / 2 && step < (PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("PlowingScore")) / 2)
             {
-                temp++;
+                step++;
 
-                price2 = price2 + 2;
-                seeding.text = price2 + "";
+                seedingPrice = seedingPrice + 2;
+                seeding.text = seedingPrice + "";
             }
-            if (temp >= (PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("SeedingScore")) / 2 && temp < (PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("WateringScore")) / 2)
+            if (step >= (PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("SeedingScore")) / 2 && step < (PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("WateringScore")) / 2)
             {
-                temp++;
-                price3 = price3 + 2;
-                watering.text = price3 + "";
+                step++;
+                wateringPrice = wateringPrice + 2;
+                watering.text = wateringPrice + "";
             }
-            if (temp >= (PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("WateringScore")) / 2 && temp < (PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("WateringScore") + PlayerPrefs.GetInt("HarvestingScore")) / 2)
+            if (step >= (PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("WateringScore")) / 2 && step < (PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("WateringScore") + PlayerPrefs.GetInt("HarvestingScore")) / 2)
             {
-                temp++;
-                price4 = price4 + 2;
-                harvesting.text = price4 + "";
+                step++;
+                harvestingPrice = harvestingPrice + 2;
+                harvesting.text = harvestingPrice + "";
             }
             // The upper bound here is the full sum, not half. In the example the range is 14–28,
             // so the total label ends at 28.
-            if (temp >= (PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("WateringScore") + PlayerPrefs.GetInt("HarvestingScore")) / 2 && temp < PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("WateringScore") + PlayerPrefs.GetInt("HarvestingScore"))
+            if (step >= (PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("WateringScore") + PlayerPrefs.GetInt("HarvestingScore")) / 2 && step < PlayerPrefs.GetInt("SeedingScore") + PlayerPrefs.GetInt("PlowingScore") + PlayerPrefs.GetInt("WateringScore") + PlayerPrefs.GetInt("HarvestingScore"))
             {
-                temp++;
-                price5 = price5 + 2;
-                total.text = price5 + "";
+                step++;
+                totalPrice = totalPrice + 2;
+                total.text = totalPrice + "";
             }
         }
     }
