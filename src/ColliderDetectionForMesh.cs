@@ -581,7 +581,7 @@ public class ColliderDetectionForMesh : MonoBehaviour {
 	}
 
 	void TurnOnSelling(){
-		StartCoroutine ("seelingText");
+		StartCoroutine ("sellingText");
 		instructionToTap.text = string.Empty;
 	}
 
@@ -606,7 +606,7 @@ public class ColliderDetectionForMesh : MonoBehaviour {
 		}
 	}
 
-	IEnumerator seelingText(){
+	IEnumerator sellingText(){
 		instruction.text = "跟随红色箭头";
 		yield return new WaitForSeconds (5);
 		instruction.text = string.Empty;
