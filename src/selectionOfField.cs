@@ -332,14 +332,14 @@ public class selectionOfField : MonoBehaviour
 	private void OnQueryDone(int lostPayIndex)
 	{
 		Debug.Log("query success!");
-		Debug.Log("Unlock Field Number:" + ((lostPayIndex) + 2));
-		PlayerPrefs.SetInt(string.Format("levelNumber{0}Unlocked",((lostPayIndex ) + 2)),1);
+		Debug.Log("Unlock Field Number:" + (lostPayIndex + 2));
+		PlayerPrefs.SetInt(string.Format("levelNumber{0}Unlocked",lostPayIndex + 2),1);
 	}
 
-	public void      Retry(string result)
+	public void Retry(string result)
 	{
 		purchasePanel.SetActive(false);
-		PlayerPrefs.SetInt(string.Format("levelNumber{0}Unlocked",((int.Parse(result)) + 2)),1);
+		PlayerPrefs.SetInt(string.Format("levelNumber{0}Unlocked",int.Parse(result) + 2),1);
 		StartCoroutine(ShowTips());
 	}
 
